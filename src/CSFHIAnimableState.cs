@@ -1,0 +1,10 @@
+using System;
+
+[Serializable]
+public enum CSFHIAnimableState
+{
+    appearing,
+    appeared,
+    disappearing,
+    disappeared
+}

@@ -1,0 +1,11 @@
+namespace GoogleARCore
+{
+    public enum CameraFocusMode
+    {
+
+        Fixed = 0,
+
+
+        Auto = 1,
+    }
+}
