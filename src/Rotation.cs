@@ -5,6 +5,7 @@ public partial class Rotation : MonoBehaviour
     Touch oldTouch1;  //上次触摸点1(手指1)
     Touch oldTouch2;  //上次触摸点2(手指2)
     public bool canScale=true;
+    Vector3 startScale;
 
     private void Awake()
     {
