@@ -73,7 +73,7 @@ namespace UnityEngine
             return AngleAxis(euler.y, Vector3.up) * AngleAxis(euler.x, Vector3.right) * AngleAxis(euler.z, new Vector3(0, 0, 1));
         }
 
-        public static Quaternion AngleAxis(float angle, Vector3 axis)
+        static Quaternion AngleAxis(float angle, Vector3 axis)
         {
             float half = angle * Mathf.Deg2Rad / 2;
             Vector3 v = axis * MathF.Sin(half);

@@ -54,10 +54,6 @@ namespace UnityEngine
             transform.gameObject = this;
             this.components.Add(transform);
             Player.scene.Add(this);
-            foreach (Type type in components.Where(type => type != typeof(RectTransform)))
-            {
-                AddComponent(type);
-            }
         }
 
         public Transform transform { get; private set; }
