@@ -18,9 +18,9 @@ public class MoonLight : MonoBehaviour
             RaycastHit hit;
             if (Physics.Raycast(ray, out hit))
             {
-                isLight = !isLight;
                 if(hit.transform.gameObject == this.gameObject)
                 {
+                    isLight = !isLight;
                     Camera.main.GetComponent<MKGlowFree>().enabled = isLight;
                     light.SetActive(isLight);
                 }

@@ -38,6 +38,7 @@ public class MyImageControl : MonoBehaviour
                 // Clears isCanCheck, so detection stays off until CanCheck(true) is called again.
                 StopCheck();
                 rc.GetImage(image.Name);
+                break;
             }
         }
     }
@@ -57,6 +58,7 @@ public class MyImageControl : MonoBehaviour
         WWW www_json = new WWW(newUrl_ModelInfo);
         yield return www_json;
         string json = www_json.text;
+        www_json.Dispose();
         JToken obj = JToken.Parse(json);
         // The response must carry a "resultData" array of ids.
         JArray array = (JArray)obj["resultData"];
@@ -69,6 +71,7 @@ public class MyImageControl : MonoBehaviour
             yield return www;
             // A width of 0 leaves the picture's physical size unspecified.
             session.SessionConfig.AugmentedImageDatabase.AddImage(id, www.texture, 0f);
+            www.Dispose();
         }
         tip.text = string.Empty;
     }
@@ -98,7 +101,7 @@ public class MyImageControl : MonoBehaviour
     }
     IEnumerator oneLine()
     {
-        line.gameObject.SetActive(true);
+        line.gameObject.SetActive(isCheckIng);
         RectTransform rt = line.GetComponent<RectTransform>();
         // For example, a 1920-pixel screen gives h = 1260, so the line runs from 1260 down to
         // -1260.

@@ -135,6 +135,7 @@ public class RayControl : MonoBehaviour
         WWW modelData = new WWW(modelUrl);
         yield return modelData;
         string text = modelData.text;
+        modelData.Dispose();
 
         UnityWebRequest unity_web = UnityEngine.Networking.UnityWebRequest.Get(imageUrl);
         yield return unity_web.SendWebRequest();
@@ -156,6 +157,7 @@ public class RayControl : MonoBehaviour
         if (unity_web!=null)
         {
             unity_web.Abort();
+            unity_web.Dispose();
         }
 
         showModel(id);
@@ -180,6 +182,7 @@ public class RayControl : MonoBehaviour
         string path = "file://" + downModelSrc + "/" + id;
         WWW www = new WWW(path);
         nowShowObject = (GameObject)Instantiate(www.assetBundle.LoadAllAssets()[0]);
+        www.Dispose();
         nowShowObject.transform.position = targetPos.position;
         nowShowObject.transform.parent = targetPos.transform;
         nowShowObject.name = this.name;

@@ -45,7 +45,9 @@ public class TouchEffect : MonoBehaviour
             case CarState.CarBoot_Open:
                 isTouch = false;
                 carBoot.transform.Rotate(Vector3.right * 2, Space.Self);
-                if (carBoot.transform.localEulerAngles.x >= 90)
+                // Euler x reads back at most 90 and not always exactly 90 there, so the step that
+                // reaches 90 is caught from 89.
+                if (carBoot.transform.localEulerAngles.x >= 89)
                 {
                     iscarBoot = true;
                     carstate = CarState.DefaultState;
@@ -114,7 +116,7 @@ public class TouchEffect : MonoBehaviour
             {
                 //标记点击的位置
                 Debug.DrawLine(ray.origin, hit.point, Color.red);
-                if (Input.GetMouseButton(0) && isTouch)
+                if (Input.GetMouseButtonDown(0) && isTouch)
                 {
                     if (hitObj == carBonnet)
                     {

@@ -34,6 +34,10 @@ public class UIManager : MonoBehaviour
             {
                 hitPos.transform.GetChild(i).gameObject.SetActive(true);
                 targetObj = hitPos.transform.GetChild(i).gameObject;
+                if (targetObj.GetComponent<AnimationManager>() == null)
+                {
+                    targetObj.AddComponent<AnimationManager>();
+                }
                 return;
             }
         }
@@ -48,7 +52,6 @@ public class UIManager : MonoBehaviour
 
                 obj.name = modelList[i].gameObject.name;
                 obj.AddComponent<AnimationManager>();
-                Destroy(obj.GetComponent<AnimationManager>());
                 
                 return;
             }

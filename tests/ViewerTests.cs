@@ -198,6 +198,11 @@ public class ViewerTests
         Assert.True(state.IsName("Open") && state.normalizedTime == 0 && animator.speed == 0);
         Transform leiFengTa = landmarks.GetChild(5);
         Assert.Equal(("LeiFengTa", true), (leiFengTa.name, leiFengTa.gameObject.activeSelf));
+        Assert.NotNull(leiFengTa.GetComponent<AnimationManager>());
+
+        Host.Send("UIManager", "ChangeModel", "FoGuangSi");
+        Host.Frames(1);
+        Assert.Equal((true, false, true), (foGuangSi.gameObject.activeSelf, foGuangSi.GetChild(0).gameObject.activeSelf, foGuangSi.GetChild(1).gameObject.activeSelf));
 
         Host.Send("UIManager", "ChangeModel", "Nothing");
         for (int i = 0; i < landmarks.childCount; i++)

@@ -147,7 +147,7 @@ namespace UnityEngine
 
         static void DestroyNow(Object obj)
         {
-            if (obj.destroyed)
+            if (obj == null || obj.destroyed)
             {
                 return;
             }

@@ -30,6 +30,10 @@ namespace UnityEngine
 
         public AssetBundle assetBundle => AssetBundle.Load(url, bytes);
 
+        public void Dispose()
+        {
+        }
+
         internal static byte[] Fetch(string url)
         {
             if (url.StartsWith("file://"))
@@ -140,6 +144,10 @@ namespace UnityEngine.Networking
         }
 
         public void Abort()
+        {
+        }
+
+        public void Dispose()
         {
         }
     }

@@ -29,6 +29,7 @@ namespace GoogleARCore.Examples.AugmentedImage
             WWW www_json = new WWW("http://content.example:9004/CheckImage_Android/ImagesConfig.json");
             yield return www_json;
             string temp_json = www_json.text;
+            www_json.Dispose();
             JToken jo = JToken.Parse(temp_json);
             // ImageCount must parse as an integer. If it is zero or less, no images are
             // downloaded.
@@ -43,6 +44,7 @@ namespace GoogleARCore.Examples.AugmentedImage
                 // The entry is named from the loop number, and that name is what Update later
                 // shows.
                 session.SessionConfig.AugmentedImageDatabase.AddImage(i+"!!!!!", www.texture);
+                www.Dispose();
                 // Each pass appends the running count with no separator.
                 this.t.text += session.SessionConfig.AugmentedImageDatabase.Count;
             }

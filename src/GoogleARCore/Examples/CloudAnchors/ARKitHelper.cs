@@ -23,7 +23,7 @@ namespace GoogleARCore.Examples.CloudAnchors
         public Component CreateAnchor(Pose pose)
         {
             GameObject anchorGameObject = new GameObject("User Anchor");
-            var anchorComponent = anchorGameObject.AddComponent<Component>();
+            var anchorComponent = anchorGameObject.transform;
             anchorGameObject.transform.position = pose.position;
             anchorGameObject.transform.rotation = pose.rotation;
 
