@@ -16,7 +16,7 @@ public class MyImageControl : MonoBehaviour
     public GameObject line;
     public RayControl rc;
     private bool isCanCheck;
-    private bool isCheckIng;
+    private bool isChecking;
     List<AugmentedImage> m_TempAugmentedImages = new List<GoogleARCore.AugmentedImage>();
     public void Update()
     {
@@ -87,7 +87,7 @@ public class MyImageControl : MonoBehaviour
         }
 
         isCanCheck = b;
-        isCheckIng = b;
+        isChecking = b;
         // Stopping by name before starting keeps a single sweep running.
         StopCoroutine("oneLine");
         StartCoroutine("oneLine");
@@ -96,12 +96,12 @@ public class MyImageControl : MonoBehaviour
     {
         StopCoroutine("oneLine");
         isCanCheck = false;
-        isCheckIng = false;
+        isChecking = false;
         line.gameObject.SetActive(false);
     }
     IEnumerator oneLine()
     {
-        line.gameObject.SetActive(isCheckIng);
+        line.gameObject.SetActive(isChecking);
         RectTransform rt = line.GetComponent<RectTransform>();
         // For example, a 1920-pixel screen gives h = 1260, so the line runs from 1260 down to
         // -1260.
@@ -111,7 +111,7 @@ public class MyImageControl : MonoBehaviour
         // The step is fixed from the first frame's deltaTime: 1920 * (1/60) * 0.5 = 16 units per
         // frame.
         float step = Screen.height * Time.deltaTime * 0.5f;
-        while (isCheckIng&&rt.anchoredPosition.y >= -h)
+        while (isChecking&&rt.anchoredPosition.y >= -h)
         {
             nowH -= step;
             rt.anchoredPosition = new Vector2(0, nowH);
@@ -119,7 +119,7 @@ public class MyImageControl : MonoBehaviour
         }
         yield return new WaitForSeconds(0.1f);
         // Restarts by name, so StopCoroutine("oneLine") can still end the repeated sweeps.
-        if (isCheckIng)
+        if (isChecking)
         {
             StartCoroutine("oneLine");
         }
