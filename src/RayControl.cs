@@ -137,10 +137,9 @@ public class RayControl : MonoBehaviour
         string text = modelData.text;
         modelData.Dispose();
 
-        UnityWebRequest unity_web = UnityEngine.Networking.UnityWebRequest.Get(imageUrl);
+        UnityWebRequest unity_web = UnityWebRequest.Get(imageUrl);
         yield return unity_web.SendWebRequest();
         byte[] imageData = unity_web.downloadHandler.data;
-        imageData=unity_web.downloadHandler.data;
         FileInfo fileInfo = new FileInfo(modelFile);
         
         if (!fileInfo.Exists|| fileInfo.Length!= imageData.Length)

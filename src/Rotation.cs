@@ -31,7 +31,6 @@ public partial class Rotation : MonoBehaviour
         }
         if (Input.touchCount == 1) //移动手指(左右)控制地球Y轴
         {
-            float speed = 1f * Time.deltaTime;
             Touch moveFinger = Input.GetTouch(0);
             Vector2 deltaPos = moveFinger.deltaPosition;
             if (Mathf.Abs(deltaPos.x) > Mathf.Abs(deltaPos.y))
