@@ -119,11 +119,11 @@ public class RayControl : MonoBehaviour
         tips.text = "模型加载中，请稍候...";
 
         yield return new WaitForSeconds(2);
-        string modelUrl = message.Split('#')[0];
-        string imageUrl = message.Split('#')[1];
+        string infoUrl = message.Split('#')[0];
+        string fileUrl = message.Split('#')[1];
         string id = message.Split('#')[2];
-        modelUrl = modelUrl.Replace("${id}", id).Replace("${os}", "android").Replace("${type}", "model");
-        imageUrl = imageUrl.Replace("${id}", id).Replace("${os}", "android").Replace("${type}", "model");
+        infoUrl = infoUrl.Replace("${id}", id).Replace("${os}", "android").Replace("${type}", "model");
+        fileUrl = fileUrl.Replace("${id}", id).Replace("${os}", "android").Replace("${type}", "model");
 
         string modelFile = downModelSrc + "/" + id;
         if (!IsInsideModelFolder(modelFile))
@@ -132,24 +132,24 @@ public class RayControl : MonoBehaviour
             yield break;
         }
 
-        WWW modelData = new WWW(modelUrl);
+        WWW modelData = new WWW(infoUrl);
         yield return modelData;
         string text = modelData.text;
         modelData.Dispose();
 
-        UnityWebRequest unity_web = UnityWebRequest.Get(imageUrl);
+        UnityWebRequest unity_web = UnityWebRequest.Get(fileUrl);
         yield return unity_web.SendWebRequest();
-        byte[] imageData = unity_web.downloadHandler.data;
+        byte[] fileData = unity_web.downloadHandler.data;
         FileInfo fileInfo = new FileInfo(modelFile);
         
-        if (!fileInfo.Exists|| fileInfo.Length!= imageData.Length)
+        if (!fileInfo.Exists|| fileInfo.Length!= fileData.Length)
         {
             if (fileInfo.Exists)
             {
                 fileInfo.Delete();
             }
             System.IO.Stream inStream = fileInfo.Create();
-            inStream.Write(imageData, 0, imageData.Length);
+            inStream.Write(fileData, 0, fileData.Length);
             inStream.Dispose();
         }
 
