@@ -21,10 +21,10 @@ namespace GoogleARCore.Examples.AugmentedImage
         // Use this for initialization
         void Start()
         {
-            StartCoroutine(Test());
+            StartCoroutine(LoadImages());
         }
 
-        IEnumerator Test()
+        IEnumerator LoadImages()
         {
             WWW www_json = new WWW("http://content.example:9004/CheckImage_Android/ImagesConfig.json");
             yield return www_json;
@@ -33,12 +33,12 @@ namespace GoogleARCore.Examples.AugmentedImage
             JToken jo = JToken.Parse(temp_json);
             // ImageCount must parse as an integer. If it is zero or less, no images are
             // downloaded.
-            int Count = int.Parse(jo["ImageCount"].ToString());
+            int count = int.Parse(jo["ImageCount"].ToString());
             // Keys are 1-based, so a count of 3 reads Image1, Image2 and Image3.
-            for (int i = 1; i <= Count; i++)
+            for (int i = 1; i <= count; i++)
             {
-                string t = "http://content.example:9004/CheckImage_Android/AllImage/" + jo["AllImage"]["Image" + i]["id"] + ".jpg";
-                WWW www = new WWW(t);
+                string url = "http://content.example:9004/CheckImage_Android/AllImage/" + jo["AllImage"]["Image" + i]["id"] + ".jpg";
+                WWW www = new WWW(url);
                 yield return www;
                 Debug.Log(www.size);
                 // The entry is named from the loop number, and that name is what Update later
